@@ -80,12 +80,30 @@ public class admob_ads_implementation : MonoBehaviour {
 
     public void show_banner()
     {
+        if (ads_calling.ads_removed || PlayerPrefs.GetInt("ads_removed") == 1)
+        {
+            return;
+        }
+        if (is_cpm_banner_loaded)
+        {
+            bannerView.Show();
+        }
+        else if (!banner_req_once)
+        {
+            RequestBanner();
+        }
     }
     public void hide_banner()
     {
+        permit_banner = false;
+        if (bannerView != null)
+        {
+            bannerView.Hide();
+        }
     }
     public void permit_bannerad()
     {
+        permit_banner = true;
     }
 
     private void RequestBanner()
@@ -123,7 +141,7 @@ public class admob_ads_implementation : MonoBehaviour {
         interstitial.OnAdLoaded += HandleInterstitialLoaded;
         interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
         interstitial.OnAdOpening += HandleInterstitialOpened;
-        interstitial.OnAdClosed += HandleInterstitialClosed;
+        interstitial.OnAdClosed += HandleInterstitialClosing;
         interstitial.OnAdLeavingApplication += HandleInterstitialLeftApplication;
         AdRequest request = createAdRequest();
         interstitial.LoadAd(request);

@@ -165,7 +165,7 @@ public class ads_calling : MonoBehaviour {
     {
         if (CB_script.is_reward_avail())
         {
-            // let chartboxst show the ads
+            CB_script.show_CB_reward();
         }
         else if (unity_script.is_ad_available())
             {
