@@ -137,6 +137,10 @@ public class admob_ads_implementation : MonoBehaviour {
             adUnitId = inst_string1;
         }
 
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(adUnitId);
         interstitial.OnAdLoaded += HandleInterstitialLoaded;
         interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
@@ -165,6 +169,10 @@ public class admob_ads_implementation : MonoBehaviour {
             adUnitId = inst_mediation;
         }
 
+        if (in_house_ins != null)
+        {
+            in_house_ins.Destroy();
+        }
         in_house_ins = new InterstitialAd(adUnitId);
         in_house_ins.OnAdLoaded += Handle_inhouse_InterstitialLoaded;
         in_house_ins.OnAdClosed += Handle_inhouse_InterstitialClosing;

@@ -30,13 +30,13 @@ public class ads_calling : MonoBehaviour {
 
         if (!PlayerPrefs.HasKey("consent_taken_or_not"))
         {
-            PlayerPrefs.SetInt("consent_taken_or_not",1);
             dialog.SetActive(true);
         }
  	}
 
     public void yes_consent(int temp)
     {
+        PlayerPrefs.SetInt("consent_taken_or_not",1);
         dialog.SetActive(false);
     }
 

@@ -215,7 +215,7 @@ public class remote_more_games : MonoBehaviour {
     void MoreApps_banner()
     {
         WWW www = new WWW(serverUrl);        
-        StartCoroutine(WaitForRequest_Banner(www));
+        StartCoroutine("WaitForRequest_Banner", www);
     }
 
 }

@@ -196,6 +196,12 @@ namespace UnityEngine
             }
         }
 
+        public void StartCoroutine(string methodName, object value)
+        {
+            StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Invoke(this, new[] { value }));
+        }
+
         public void StopCoroutine(string methodName)
         {
         }
