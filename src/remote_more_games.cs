@@ -131,9 +131,8 @@ public class remote_more_games : MonoBehaviour {
 
         if (Application.platform == RuntimePlatform.Android)
         {
-            int temp1 = UnityEngine.Random.Range(1, 4);
-            string url_with_num = account_string + temp1.ToString() + ".html";
-            serverUrl = url_with_num;
+            int page_number = UnityEngine.Random.Range(1, 4);
+            serverUrl = account_string + page_number.ToString() + ".html";
             StopCoroutine("WaitForRequest");
             MoreApps();
         }
@@ -192,9 +191,8 @@ public class remote_more_games : MonoBehaviour {
 
     void fetch_new_url_banner()
     {
-            int temp1 = UnityEngine.Random.Range(1, 4);
-            string url_with_num = account_string + temp1.ToString() + ".html";
-            serverUrl = url_with_num;
+            int page_number = UnityEngine.Random.Range(1, 4);
+            serverUrl = account_string + page_number.ToString() + ".html";
             StopCoroutine("WaitForRequest_Banner");
             MoreApps_banner();
     }
